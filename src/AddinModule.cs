@@ -408,6 +408,12 @@ namespace SetAccount
 
     private void HandleAddinBeginShutdown()
     {
+      try { System.Runtime.InteropServices.Marshal.ReleaseComObject(this.oAEToSend); }
+      catch { }
+      this.oAEToSend = null;
+      try { System.Runtime.InteropServices.Marshal.ReleaseComObject(this.oAccToSend); }
+      catch { }
+      this.oAccToSend = null;
     }  //HandleAddinBeginShutdown()
 
     private void adxOutlookAppEvents1_ExplorerInlineResponse(object sender, object itemObject)
@@ -612,6 +618,8 @@ namespace SetAccount
       this.PageType = "SetAccount.PropertyPage1";
       this.SupportedApps = AddinExpress.MSO.ADXOfficeHostApp.ohaOutlook;
       this.AddinStartupComplete += new AddinExpress.MSO.ADXEvents_EventHandler(this.AddinModule_AddinStartupComplete);
+      this.AddinBeginShutdown += new AddinExpress.MSO.ADXEvents_EventHandler(this.AddinModule_AddinBeginShutdown);
+      this.AddinFinalize += new AddinExpress.MSO.ADXEvents_EventHandler(this.AddinModule_AddinFinalize);
 
     }
 		#endregion
