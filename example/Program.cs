@@ -15,8 +15,7 @@ namespace SetAccount.Example
   {
     const string AccountsKey = @"Software\Microsoft\Office\16.0\Outlook\Profiles\Outlook\9375CFF0413111d3B88A00104B2A6676";
 
-    public readonly _Application App = new _Application { Version = "16.0.0.0", Explorers = new _Explorers(),
-      Session = new NameSpace { CurrentProfileName = "Outlook" } };
+    public readonly _Application App = new _Application { Version = "16.0.0.0", Session = new NameSpace { CurrentProfileName = "Outlook" } };
     public readonly List<ADXAddinModule> Loaded = new List<ADXAddinModule>();
     object lastItem;
 

@@ -18,11 +18,14 @@ namespace SetAccount.Tests
     const string WorkId = "776F726B406578616D706C652E6F7267"; // hex of work@example.org
 
     // A host with two accounts and the add-in loaded through its registration, as the start does.
-    static Host Started(string defaultAccount)
+    static Host Started(string defaultAccount, bool accountNameAsString = false)
     {
       Host host = new Host();
       host.Account("00000001", "home@example.org", "Home");
       host.Account("00000002", "work@example.org", "Work Account");
+      if (accountNameAsString)
+        using (RegistryKey key = Registry.CurrentUser.CreateSubKey(AccountsKey + @"\00000002"))
+          key.SetValue("Account Name", "Work Account");
       if (defaultAccount != null)
         host.Default(defaultAccount);
       AddinModule.AddinRegister(typeof(AddinModule));
@@ -137,31 +140,18 @@ namespace SetAccount.Tests
       Assert.Equal("EditedBeforeSending", response.Mileage);
     }
 
-    [Fact]
-    public void Job7_UnopenedResponseSentTakesTheAccountAndRepresentingProperties()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void Job7_UnopenedResponseSentTakesTheAccountAndRepresentingProperties(bool accountNameAsString)
     {
-      Host host = Started("Work Account");
+      Host host = Started("Work Account", accountNameAsString);
       MeetingItem response = (MeetingItem)host.Send("IPM.Schedule.Meeting.Resp.Pos");
       Assert.Same(Work(host), response.SendUsingAccount);
       Assert.Equal("00000002\u0001work@example.org\u0001Work Account", Prop(response.PropertyAccessor, "0x0E28001F"));
       Assert.Equal("00000002\u0001work@example.org\u0001Work Account", Prop(response.PropertyAccessor, "0x0E29001F"));
       Assert.Equal("Work Account", Prop(response.PropertyAccessor, "0x0042001F"));
       Assert.NotNull(Prop(response.PropertyAccessor, "0x00410102"));
-    }
-
-    [Fact]
-    public void Job7_AccountNameReadAsPlainStringGivesTheSameId()
-    {
-      Host host = new Host();
-      host.Account("00000002", "work@example.org", "Work Account");
-      using (RegistryKey key = Registry.CurrentUser.CreateSubKey(AccountsKey + @"\00000002"))
-        key.SetValue("Account Name", "Work Account");
-      host.Default("Work Account");
-      AddinModule.AddinRegister(typeof(AddinModule));
-      host.Start();
-      AddinModule.AddinUnregister(typeof(AddinModule));
-      MeetingItem response = (MeetingItem)host.Send("IPM.Schedule.Meeting.Resp.Pos");
-      Assert.Equal("00000002\u0001work@example.org\u0001Work Account", Prop(response.PropertyAccessor, "0x0E28001F"));
     }
 
     [Fact]
