@@ -13,7 +13,8 @@ namespace SetAccount.Example
 {
   public class Host
   {
-    const string AccountsKey = @"Software\Microsoft\Office\16.0\Outlook\Profiles\Outlook\9375CFF0413111d3B88A00104B2A6676";
+    const string ProfileKey = @"Software\Microsoft\Office\16.0\Outlook\Profiles\Outlook";
+    const string AccountsKey = ProfileKey + @"\9375CFF0413111d3B88A00104B2A6676";
 
     public readonly _Application App = new _Application { Version = "16.0.0.0", Session = new NameSpace { CurrentProfileName = "Outlook" } };
     public readonly List<ADXAddinModule> Loaded = new List<ADXAddinModule>();
@@ -21,7 +22,7 @@ namespace SetAccount.Example
 
     public Host()
     {
-      Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\Office\16.0\Outlook\Profiles\Outlook", false);
+      Registry.CurrentUser.DeleteSubKeyTree(ProfileKey, false);
     }
 
     public void Account(string id, string smtp, string name)

@@ -15,7 +15,6 @@ namespace SetAccount.Tests
   {
     const string AccountsKey = @"Software\Microsoft\Office\16.0\Outlook\Profiles\Outlook\9375CFF0413111d3B88A00104B2A6676";
     const string Tag = "[SetAccount DEMO]";
-    const string WorkId = "776F726B406578616D706C652E6F7267"; // hex of work@example.org
 
     // A host with two accounts and the add-in loaded through its registration, as the start does.
     static Host Started(string defaultAccount, bool accountNameAsString = false)
@@ -110,7 +109,7 @@ namespace SetAccount.Tests
       Host host = Started("Work Account");
       AppointmentItem appointment = (AppointmentItem)host.Open("appointment", null);
       Assert.Same(Work(host), appointment.SendUsingAccount);
-      Assert.Equal(WorkId, System.BitConverter.ToString((byte[])Prop(appointment.PropertyAccessor, "0x00410102")).Replace("-", ""));
+      Assert.Equal(System.Text.Encoding.ASCII.GetBytes("work@example.org"), Prop(appointment.PropertyAccessor, "0x00410102"));
       Assert.Equal("Work Account", Prop(appointment.PropertyAccessor, "0x0042001F"));
     }
 
