@@ -224,8 +224,8 @@ namespace SetAccount
     {
       try
       {
-        // The inspector is released here after use, and the current item is released once
-        // HandleNewItem is done with it.
+        // The inspector belongs to the framework and is not released here; HandleNewItem releases
+        // the current item once it is done with it.
         Outlook.Inspector oInspector = (Inspector)inspector;
         if (oInspector != null)
         {
@@ -233,9 +233,7 @@ namespace SetAccount
           if (oItem != null)
           {
             HandleNewItem(oItem);
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(oItem);
           }
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(inspector);
         }
       }
       catch { }
@@ -309,9 +307,8 @@ namespace SetAccount
               try { oAppItem.SendUsingAccount = this.oAccToSend; }
               catch { }
               // The sender properties are written only when the account assignment succeeded,
-              // checked by comparing SMTP addresses. If SendUsingAccount is still null, the
-              // exception here stops the handler before the item is released.
-              if (oAppItem.SendUsingAccount.SmtpAddress == this.oAccToSend.SmtpAddress)
+              // checked by comparing SMTP addresses.
+              if (oAppItem.SendUsingAccount != null && oAppItem.SendUsingAccount.SmtpAddress == this.oAccToSend.SmtpAddress)
                 ChangeSentRepresenting(oAppItem.PropertyAccessor);
             }
           }
@@ -334,7 +331,7 @@ namespace SetAccount
                 catch { }
                 // Same rule as for appointments: the sender properties follow only a successful
                 // account assignment. MarkResponse runs first, even when no account was found.
-                if (oMeetItem.SendUsingAccount.SmtpAddress == this.oAccToSend.SmtpAddress)
+                if (oMeetItem.SendUsingAccount != null && oMeetItem.SendUsingAccount.SmtpAddress == this.oAccToSend.SmtpAddress)
                   ChangeSentRepresenting(oMeetItem.PropertyAccessor);
 
               }
@@ -420,13 +417,11 @@ namespace SetAccount
     {
       try
       {
-        // The inline response item is released after handling, the same way as items from an
-        // inspector.
+        // HandleNewItem releases the inline response item, the same way as items from an inspector.
         object oitem = itemObject;
         if (oitem != null)
         {
           HandleNewItem(oitem);
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(oitem);
         }
       }
       catch { }
