@@ -42,7 +42,7 @@ namespace SetAccount.Tests
     }
 
     [Fact]
-    public void Job1_RegisterMakesOutlookLoadTheAddinAndUnregisterStopsIt()
+    public void RegisterMakesOutlookLoadTheAddinAndUnregisterStopsIt()
     {
       Host host = new Host();
       AddinModule.AddinRegister(typeof(AddinModule));
@@ -58,7 +58,7 @@ namespace SetAccount.Tests
     }
 
     [Fact]
-    public void Job2And3_NewMailTakesTheDefaultAccountMatchedIgnoringCase()
+    public void NewMailTakesTheDefaultAccountMatchedIgnoringCase()
     {
       Host host = Started("work ACCOUNT");
       MailItem mail = (MailItem)host.Open("mail", " Hello ");
@@ -69,7 +69,7 @@ namespace SetAccount.Tests
     }
 
     [Fact]
-    public void Job3_TagNeverStacksAndStandsAloneWithoutSubject()
+    public void TagNeverStacksAndStandsAloneWithoutSubject()
     {
       Host host = Started("Work Account");
       Assert.Equal(Tag + " Hi", ((MailItem)host.Open("mail", Tag + " Hi")).Subject);
@@ -77,7 +77,7 @@ namespace SetAccount.Tests
     }
 
     [Fact]
-    public void Job3_SavedDraftAndSentMailStayAsTheyAre()
+    public void SavedDraftAndSentMailStayAsTheyAre()
     {
       Host host = Started("Work Account");
       MailItem draft = (MailItem)host.Open("draft", "Notes");
@@ -92,7 +92,7 @@ namespace SetAccount.Tests
     }
 
     [Fact]
-    public void Job2_NoMatchingAccountLeavesItemsAlone()
+    public void NoMatchingAccountLeavesItemsAlone()
     {
       Host host = Started("Nobody");
       MailItem mail = (MailItem)host.Open("mail", "Hello");
@@ -104,7 +104,7 @@ namespace SetAccount.Tests
     }
 
     [Fact]
-    public void Job4_NewAppointmentTakesTheAccountAndSenderProperties()
+    public void NewAppointmentTakesTheAccountAndSenderProperties()
     {
       Host host = Started("Work Account");
       AppointmentItem appointment = (AppointmentItem)host.Open("appointment", null);
@@ -114,7 +114,7 @@ namespace SetAccount.Tests
     }
 
     [Fact]
-    public void Job5_OnlyResponsesAreMarkedAndEachMeetingItemTakesTheAccount()
+    public void OnlyResponsesAreMarkedAndEachMeetingItemTakesTheAccount()
     {
       Host host = Started("Work Account");
       MeetingItem response = (MeetingItem)host.Open("IPM.Schedule.Meeting.Resp.Neg", null);
@@ -129,7 +129,7 @@ namespace SetAccount.Tests
     }
 
     [Fact]
-    public void Job6_InlineResponseIsHandledAsAnOpenedItem()
+    public void InlineResponseIsHandledAsAnOpenedItem()
     {
       Host host = Started("Work Account");
       MailItem mail = (MailItem)host.Inline("mail", "Re: Hello");
@@ -142,7 +142,7 @@ namespace SetAccount.Tests
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
-    public void Job7_UnopenedResponseSentTakesTheAccountAndRepresentingProperties(bool accountNameAsString)
+    public void UnopenedResponseSentTakesTheAccountAndRepresentingProperties(bool accountNameAsString)
     {
       Host host = Started("Work Account", accountNameAsString);
       MeetingItem response = (MeetingItem)host.Send("IPM.Schedule.Meeting.Resp.Pos");
@@ -154,7 +154,7 @@ namespace SetAccount.Tests
     }
 
     [Fact]
-    public void Job7_EditedResponseSentOnlyHasItsMarkCleared()
+    public void EditedResponseSentOnlyHasItsMarkCleared()
     {
       Host host = Started("Work Account");
       host.Open("IPM.Schedule.Meeting.Resp.Pos", null);
@@ -166,7 +166,7 @@ namespace SetAccount.Tests
     [Theory]
     [InlineData("Work Account", "Work Account")]
     [InlineData(null, "")]
-    public void Job8_OptionsPageShowsVersionLineAndDefaultAccount(string defaultAccount, string shown)
+    public void OptionsPageShowsVersionLineAndDefaultAccount(string defaultAccount, string shown)
     {
       Host host = Started(defaultAccount);
       using (Form form = host.Options())
@@ -183,7 +183,7 @@ namespace SetAccount.Tests
     [InlineData(OutlookShutdownBehavior.Unknown, "quit", true)]
     [InlineData(OutlookShutdownBehavior.Unknown, "begin shutdown", false)]
     [InlineData(OutlookShutdownBehavior.Unknown, "disconnection", false)]
-    public void Job9_ShutdownLetsGoOfTheAccount(OutlookShutdownBehavior behavior, string step, bool changed)
+    public void ShutdownLetsGoOfTheAccount(OutlookShutdownBehavior behavior, string step, bool changed)
     {
       Host host = Started("Work Account");
       ADXAddinModule module = host.Loaded[0];
