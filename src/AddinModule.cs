@@ -152,10 +152,10 @@ namespace SetAccount
                   string sAccountAddress = null;
                   try { sAccountAddress = account.SmtpAddress.ToLower(); }
                   catch { }
-                  string sAcctuntDisplayName = null;
-                  try { sAcctuntDisplayName = account.DisplayName; }
+                  string sAccountDisplayName = null;
+                  try { sAccountDisplayName = account.DisplayName; }
                   catch { }
-                  if (string.Compare(sAccountName, sAcctuntDisplayName, true) == 0)
+                  if (string.Compare(sAccountName, sAccountDisplayName, true) == 0)
                   {
                     this.oAccToSend = account;
                     Outlook.Recipient oRecCurUs = null;
@@ -273,15 +273,15 @@ namespace SetAccount
           else if (!oMailItem.Subject.Contains(this.sDemoTag))
             oMailItem.Subject = this.sDemoTag + " " + oMailItem.Subject.Trim();
 
-          Outlook.Inspector oMIpector = null;
-          try { oMIpector = oMailItem.GetInspector; }
+          Outlook.Inspector oMailInspector = null;
+          try { oMailInspector = oMailItem.GetInspector; }
           catch { bfound = false; }
 
           if (bfound)
           {
-            if (oMIpector != null)
+            if (oMailInspector != null)
             {
-              try { System.Runtime.InteropServices.Marshal.ReleaseComObject(oMIpector); }
+              try { System.Runtime.InteropServices.Marshal.ReleaseComObject(oMailInspector); }
               catch { }
             }
           }
