@@ -149,9 +149,6 @@ namespace SetAccount
               {
                 foreach (Outlook.Account account in accounts)
                 {
-                  string sAccountAddress = null;
-                  try { sAccountAddress = account.SmtpAddress.ToLower(); }
-                  catch { }
                   string sAccountDisplayName = null;
                   try { sAccountDisplayName = account.DisplayName; }
                   catch { }
@@ -360,12 +357,10 @@ namespace SetAccount
 
     private void adxOutlookAppEvents1_ExplorerClose(object sender, object explorer)
     {
-      int cntrExplToSend = 0;
       Outlook._Explorers oExpl = null;
       try
       {
         oExpl = this.OutlookApp.Explorers;
-        cntrExplToSend = oExpl.Count;
       }
       catch { }
       finally { if (oExpl != null)System.Runtime.InteropServices.Marshal.ReleaseComObject(oExpl); }
@@ -418,10 +413,9 @@ namespace SetAccount
       try
       {
         // HandleNewItem releases the inline response item, the same way as items from an inspector.
-        object oitem = itemObject;
-        if (oitem != null)
+        if (itemObject != null)
         {
-          HandleNewItem(oitem);
+          HandleNewItem(itemObject);
         }
       }
       catch { }

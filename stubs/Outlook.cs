@@ -15,7 +15,6 @@ namespace Microsoft.Office.Interop.Outlook
 
   public class _Explorers
   {
-    public int Count { get; set; }
   }
 
   public class NameSpace
